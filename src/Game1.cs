@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 #endregion
@@ -97,9 +96,7 @@ namespace EVRIRA
         {
             base.Initialize();
 
-            graphics.GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            graphics.GraphicsDevice.RenderState.SourceBlend = Blend.One;
-            graphics.GraphicsDevice.RenderState.DestinationBlend = Blend.One;
+            graphics.GraphicsDevice.BlendState = new BlendState { ColorSourceBlend = Blend.One, AlphaSourceBlend = Blend.One, ColorDestinationBlend = Blend.One, AlphaDestinationBlend = Blend.One };
 
         }
 
@@ -204,8 +201,8 @@ namespace EVRIRA
             ScreenTextManager.LoadFont(Content, "Arial");
 
             PresentationParameters pp = graphics.GraphicsDevice.PresentationParameters;
-            renderTarget = new RenderTarget2D(graphics.GraphicsDevice, pp.BackBufferWidth, pp.BackBufferHeight, 1,
-            graphics.GraphicsDevice.DisplayMode.Format, RenderTargetUsage.PreserveContents);
+            renderTarget = new RenderTarget2D(graphics.GraphicsDevice, pp.BackBufferWidth, pp.BackBufferHeight, false,
+            graphics.GraphicsDevice.DisplayMode.Format, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
             
 
         }
@@ -260,16 +257,16 @@ namespace EVRIRA
             GraphicsDevice.Clear(Color.White);
 
             // Draw the scene to the rendertarget.
-            graphics.GraphicsDevice.SetRenderTarget(0, renderTarget);
+            graphics.GraphicsDevice.SetRenderTarget(renderTarget);
 
-            GraphicsDevice.Clear(Color.TransparentBlack);
+            GraphicsDevice.Clear(Color.Transparent);
             SpriteManager.Draw(spriteBatch);
             LineDrawer.Draw(spriteBatch);
             ScreenTextManager.Draw(spriteBatch);
             // Reset the render target and resolve it to a texture.
-            graphics.GraphicsDevice.SetRenderTarget(0, null);
+            graphics.GraphicsDevice.SetRenderTarget(null);
             Scale = (float)SaveData.Scale;
-            Screen = renderTarget.GetTexture();
+            Screen = renderTarget;
             float x = (Width - Width * Scale) / 2;
             float y = (Height - Height * Scale) / 2;
             spriteBatch.Begin();

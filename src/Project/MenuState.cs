@@ -401,7 +401,7 @@ namespace EVRIRA
         public static void HandleSplashState(GameTime Time)
         {
             SpriteManager.RenderSprite(0x30, new Vector2(640f, 360f));
-            if (Time.TotalRealTime.Seconds > 10)
+            if (Time.TotalGameTime.Seconds > 10)
             {
                 CurrentGameState = MState.PlayerSelection;
             }

@@ -329,10 +329,10 @@ namespace EVRIRA
             if (GetTime)
             {
                 GetTime = false;
-                StartTime = Time.TotalRealTime;
+                StartTime = Time.TotalGameTime;
             }
             EndTime = StartTime + TimerLength;
-            TimeSpan CurrentTime = EndTime - Time.TotalRealTime;
+            TimeSpan CurrentTime = EndTime - Time.TotalGameTime;
             if (CurrentTime.TotalSeconds < 1)
             {
                 if (SaveData.PlaySounds)
@@ -359,7 +359,7 @@ namespace EVRIRA
             }
             if (Paused)
             {
-                StartTime += Time.ElapsedRealTime;
+                StartTime += Time.ElapsedGameTime;
                 SpriteManager.RenderSprite(47, new Vector2(640, 360));
                 GamePadState state2 = GamePad.GetState(CurrentLocalPlayer);
                 if (state2.Buttons.Back == ButtonState.Pressed && ControllerCooldown == 0)
@@ -461,7 +461,7 @@ namespace EVRIRA
                     SpriteManager.RenderSprite(Placer + 5, new Vector2(1000, 100), 0);
                     if (GamePad.GetState(PlayerIndex.One).Triggers.Left > 0.2f)
                     {
-                        Sim.Update((float)Time.ElapsedRealTime.Milliseconds);
+                        Sim.Update((float)Time.ElapsedGameTime.Milliseconds);
                     }
                 }
                 currentLevel.RenderGoalList();
@@ -549,11 +549,11 @@ namespace EVRIRA
             else if (currentLevel.Won)
             {
                 SpriteManager.RenderSprite(46, new Vector2(640, 360));
-                if (LastParticle + TimeSpan.FromMilliseconds(150) < time.TotalRealTime)
+                if (LastParticle + TimeSpan.FromMilliseconds(150) < time.TotalGameTime)
                 {
-                    Random r = new Random((int)time.TotalRealTime.TotalMilliseconds);
+                    Random r = new Random((int)time.TotalGameTime.TotalMilliseconds);
                     ParticleManager.HappyFirework(new Vector2(100 + r.Next(1280 - 200), 50 + r.Next(720 - 20 - 50)));
-                    LastParticle = time.TotalRealTime;
+                    LastParticle = time.TotalGameTime;
                 }
             }
             else
