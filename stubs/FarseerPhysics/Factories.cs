@@ -9,7 +9,7 @@ namespace FarseerGames.FarseerPhysics.Factories
     // Factories given the simulator add what they make to it.
     public class BodyFactory
     {
-        public static readonly BodyFactory Instance = new BodyFactory();
+        public static readonly BodyFactory Instance = new();
 
         public Body CreateRectangleBody(PhysicsSimulator sim, float width, float height, float mass)
         {
@@ -35,7 +35,7 @@ namespace FarseerGames.FarseerPhysics.Factories
     // gridCellSize is ignored: geoms collide as exact convex polygons.
     public class GeomFactory
     {
-        public static readonly GeomFactory Instance = new GeomFactory();
+        public static readonly GeomFactory Instance = new();
 
         public Geom CreateRectangleGeom(PhysicsSimulator sim, Body body, float width, float height, float gridCellSize = 0)
         {
@@ -53,7 +53,7 @@ namespace FarseerGames.FarseerPhysics.Factories
 
     public class JointFactory
     {
-        public static readonly JointFactory Instance = new JointFactory();
+        public static readonly JointFactory Instance = new();
 
         public RevoluteJoint CreateRevoluteJoint(PhysicsSimulator sim, Body body1, Body body2, Vector2 worldAnchor)
         {

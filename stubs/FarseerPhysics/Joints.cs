@@ -28,7 +28,7 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Joints
     {
         public float TargetDistance, Softness, BiasFactor = Bias;
         Vector2 u;
-        float mass, bias, impulse;
+        float mass, bias, impulse, soft;
 
         public PinJoint(Body body1, Vector2 anchor1, Body body2, Vector2 anchor2)
         {
@@ -42,13 +42,14 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Joints
             float len = d.Length();
             u = len > 1e-3f ? d / len : Vector2.UnitY;
             float k = Body.InvMassAlong(Body1, R1, Body2, R2, u);
-            mass = k > 0 ? 1 / (k + Softness) : 0;
+            soft = System.Environment.GetEnvironmentVariable("SCALED") == "1" ? Softness * k : Softness;
+            mass = k > 0 ? 1 / (k + soft) : 0;
             bias = BiasFactor * (len - TargetDistance) / dt; impulse = 0;
         }
 
         internal override void Apply()
         {
-            float p = -mass * (Vector2.Dot(u, RelativeVelocity) + bias + Softness * impulse);
+            float p = -mass * (Vector2.Dot(u, RelativeVelocity) + bias + soft * impulse);
             impulse += p;
             Push(p * u);
         }

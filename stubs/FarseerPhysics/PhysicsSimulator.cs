@@ -15,11 +15,11 @@ namespace FarseerGames.FarseerPhysics
         public float AllowedPenetration = .5f;
         public FrictionType FrictionType = FrictionType.Minimum;
         const int Iterations = 12;
-        readonly List<Body> bodies = new List<Body>();
-        readonly List<Geom> geoms = new List<Geom>();
-        readonly List<Joint> joints = new List<Joint>();
-        readonly List<Contact> contacts = new List<Contact>();
-        readonly Dictionary<(Body, Body, int), Vector2> impulses = new Dictionary<(Body, Body, int), Vector2>();
+        readonly List<Body> bodies = new();
+        readonly List<Geom> geoms = new();
+        readonly List<Joint> joints = new();
+        readonly List<Contact> contacts = new();
+        readonly Dictionary<(Body, Body, int), Vector2> impulses = new();
 
         public PhysicsSimulator(Vector2 gravity) { Gravity = gravity; }
 

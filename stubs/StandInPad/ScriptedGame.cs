@@ -118,10 +118,10 @@ namespace StandInPad
             Shot = null;
         }
 
-        protected override void Dispose(bool disposing)
+        protected override void EndRun()
         {
             Pad.Dispose();
-            base.Dispose(disposing);
+            base.EndRun();
         }
     }
 }
