@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using EVRIRA;
+using FarseerGames.FarseerPhysics.Dynamics;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Storage;
 using StandInPad;
@@ -18,6 +21,14 @@ namespace EVRIRA.Tests
         {
             StorageDevice.Folder = Path.Combine(Path.GetTempPath(), "EVRIRA.Tests", Guid.NewGuid().ToString());
             Guide.IsTrialMode = true;
+            GameState.ISXBOX = true;
+            GameState.TimerLength = new TimeSpan(0, 3, 0);
+            NewStart();
+        }
+
+        //what a new start of the program has: SaveData's first values, and the title
+        protected static void NewStart()
+        {
             SaveData.PlaySounds = true;
             SaveData.LevelCleared = 1;
             SaveData.Finished = false;
@@ -35,6 +46,28 @@ namespace EVRIRA.Tests
             GameState.Paused = false;
             if (ParticleManager.PartList[0] != null)
                 GameState.WipeLevel();
+        }
+
+        //from the title: A signs in and opens the main menu, A opens the level select, A starts the level chosen there
+        protected static readonly string[] ToLevel = { "2 A", "20", "1 A", "20", "1 A", "2" };
+
+        protected static string[] Then(params string[] script)
+        {
+            List<string> all = new List<string>(ToLevel);
+            all.AddRange(script);
+            return all.ToArray();
+        }
+
+        //the toys of the level being played
+        protected static List<Body> Toys
+        {
+            get { return (List<Body>)typeof(GameState).GetField("BodyList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
+        }
+
+        protected static void DropAllInTheChute()
+        {
+            foreach (Body toy in Toys)
+                toy.Position = new Vector2(150, 640);
         }
 
         //runs the script; after each of its steps, check gets the step's number
