@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 namespace FarseerGames.FarseerPhysics.Dynamics.Joints
 {
     // Joints are velocity constraints with a bias that closes position errors; joined bodies do not collide.
-    // Softness makes a joint give: it is added to the inverse effective mass (0 = rigid).
+    // Softness (0 = rigid) makes a joint give: it adds that fraction of the inverse effective mass.
     public abstract class Joint
     {
         public bool Enabled = true;
@@ -28,7 +28,7 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Joints
     {
         public float TargetDistance, Softness, BiasFactor = Bias;
         Vector2 u;
-        float mass, bias, impulse, soft;
+        float mass, soft, bias, impulse;
 
         public PinJoint(Body body1, Vector2 anchor1, Body body2, Vector2 anchor2)
         {
@@ -42,8 +42,7 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Joints
             float len = d.Length();
             u = len > 1e-3f ? d / len : Vector2.UnitY;
             float k = Body.InvMassAlong(Body1, R1, Body2, R2, u);
-            soft = System.Environment.GetEnvironmentVariable("SCALED") == "1" ? Softness * k : Softness;
-            mass = k > 0 ? 1 / (k + soft) : 0;
+            soft = Softness * k; mass = k > 0 ? 1 / (k + soft) : 0;
             bias = BiasFactor * (len - TargetDistance) / dt; impulse = 0;
         }
 
@@ -59,21 +58,21 @@ namespace FarseerGames.FarseerPhysics.Dynamics.Joints
     public class AngleJoint : Joint
     {
         public float TargetAngle, Softness, MaxImpulse = float.MaxValue;
-        float mass, bias, impulse;
+        float mass, soft, bias, impulse;
 
         public AngleJoint(Body body1, Body body2, float targetAngle) { Body1 = body1; Body2 = body2; TargetAngle = targetAngle; }
 
         internal override void PreStep(float dt)
         {
             float k = Body1.InvInertia + Body2.InvInertia;
-            mass = k > 0 ? 1 / (k + Softness) : 0;
+            soft = Softness * k; mass = k > 0 ? 1 / (k + soft) : 0;
             bias = Bias * (Body2.Rotation - Body1.Rotation - TargetAngle) / dt; impulse = 0;
         }
 
         internal override void Apply()
         {
             float old = impulse;
-            impulse = MathHelper.Clamp(old - mass * (Body2.AngularVelocity - Body1.AngularVelocity + bias + Softness * old), -MaxImpulse, MaxImpulse);
+            impulse = MathHelper.Clamp(old - mass * (Body2.AngularVelocity - Body1.AngularVelocity + bias + soft * old), -MaxImpulse, MaxImpulse);
             Body1.AngularVelocity -= (impulse - old) * Body1.InvInertia;
             Body2.AngularVelocity += (impulse - old) * Body2.InvInertia;
         }
