@@ -70,11 +70,15 @@ namespace EVRIRA.Tests
                 toy.Position = new Vector2(150, 640);
         }
 
+        static List<ScriptedGame> Played = new List<ScriptedGame>();
+
         //runs the script; after each of its steps, check gets the step's number
         protected static void Play(Action<int> check, params string[] script)
         {
-            //not disposed: MonoGame shuts OpenAL down with a disposed game and can't start it again in this process
+            //kept, never disposed: MonoGame shuts OpenAL down with a disposed game and can't start it again in this process,
+            //and its graphics resources, once finalized, wait on the thread that runs the next game
             ScriptedGame game = new ScriptedGame(ScriptedGame.Parse(script));
+            Played.Add(game);
             game.AfterStep = check;
             game.Run();
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
@@ -16,6 +17,17 @@ namespace EVRIRA.Tests
             Assert.Equal(new[] { MenuState.MState.Splash, MenuState.MState.PlayerSelection, MenuState.MState.Main, MenuState.MState.Main }, states);
             Assert.NotNull(Gamer.SignedInGamers[PlayerIndex.One]);
             Assert.True(MenuState.HaveDevice);
+        }
+
+        [Fact]
+        public void EveryCueTheGamePlaysIsInTheSoundBanks()
+        {
+            string[] cues = { "Bee", "Love", "Dragon", "cat", "Unicorn", "pony", "solder", "pirateteddy", "elephant", "dog", "cutedinoroar",
+                "pengu", "cow", "rhino", "ladybug", "rabbit", "Griaffe", "flamingo", "seal", "platapus", "fox", "robot", "hippo", "pig", "sheep",
+                "octopus", "doll", "chicken", "lion", "snail", "Lose", "Win", "buyme 2", "Music", "Play", "Gallery", "options", "quit" };
+            List<string> silent = new List<string>();
+            Play(step => silent.AddRange(cues.Where(cue => !SoundManager.Play(cue).IsPlaying)), "1");
+            Assert.Empty(silent);
         }
 
         [Fact]
