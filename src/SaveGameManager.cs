@@ -86,9 +86,10 @@ namespace EVRIRA
             {
                 return false;
             }
-            if (!Loaded && File.Exists(SaveFile()))
+            string file = SaveFile();
+            if (!Loaded && File.Exists(file))
             {
-                string[] lines = File.ReadAllLines(SaveFile());
+                string[] lines = File.ReadAllLines(file);
                 SaveData.PlaySounds = bool.Parse(lines[0]);
                 SaveData.LevelCleared = int.Parse(lines[1]);
                 SaveData.Finished = bool.Parse(lines[2]);

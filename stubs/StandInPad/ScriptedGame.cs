@@ -46,25 +46,26 @@ namespace StandInPad
                 if (words.Length == 0)
                     continue;
                 Step step = new Step();
-                bool read = int.TryParse(words[0], out step.Frames) && step.Frames >= 0;
-                if (words[0] == "shot" && steps.Count > 0)
-                {
-                    //a shot takes one frame, holding what the step before held
-                    step.Buttons = steps[steps.Count - 1].Buttons;
-                    step.Axes = steps[steps.Count - 1].Axes;
-                }
+                bool read;
                 if (words[0] == "shot")
                 {
+                    //a shot takes one frame, holding what the step before held
                     step.Frames = 1;
-                    read = words.Length == 2;
+                    step.Shot = words.Length == 2 ? words[1] : null;
+                    read = step.Shot != null;
+                    if (steps.Count > 0)
+                    {
+                        step.Buttons = steps[steps.Count - 1].Buttons;
+                        step.Axes = steps[steps.Count - 1].Axes;
+                    }
                 }
-                for (int w = 1; w < words.Length && read; w++)
+                else
+                    read = int.TryParse(words[0], out step.Frames) && step.Frames >= 0;
+                for (int w = 1; w < words.Length && read && step.Shot == null; w++)
                 {
                     string[] axis = words[w].Split('=');
                     float value;
-                    if (words[0] == "shot")
-                        step.Shot = words[w];
-                    else if (axis.Length == 2 && VirtualPad.Axes.Contains(axis[0]) && float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                    if (axis.Length == 2 && VirtualPad.Axes.Contains(axis[0]) && float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                         step.Axes[axis[0]] = value;
                     else if (VirtualPad.Buttons.Contains(words[w]))
                         step.Buttons.Add(words[w]);
