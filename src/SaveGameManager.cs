@@ -72,12 +72,9 @@ namespace EVRIRA
             ShowSelector = args.EventResponse == StorageDeviceSelectorEventResponse.Force || prompt.PromptForDevice;
         }
 
-        string SaveFile()
+        string SaveFile(StorageContainer container)
         {
-            using (StorageContainer container = Device.OpenContainer("EVRIRA"))
-            {
-                return Path.Combine(container.Path, "SaveData.txt");
-            }
+            return Path.Combine(container.Path, "SaveData.txt");
         }
 
         public bool GetSavedData()
@@ -86,7 +83,8 @@ namespace EVRIRA
             {
                 return false;
             }
-            string file = SaveFile();
+            using StorageContainer container = Device.OpenContainer("EVRIRA");
+            string file = SaveFile(container);
             if (!Loaded && File.Exists(file))
             {
                 string[] lines = File.ReadAllLines(file);
@@ -106,7 +104,8 @@ namespace EVRIRA
             {
                 return;
             }
-            File.WriteAllLines(SaveFile(), new string[] {
+            using StorageContainer container = Device.OpenContainer("EVRIRA");
+            File.WriteAllLines(SaveFile(container), new string[] {
                 SaveData.PlaySounds.ToString(),
                 SaveData.LevelCleared.ToString(),
                 SaveData.Finished.ToString(),
