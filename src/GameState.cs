@@ -391,7 +391,7 @@ namespace EVRIRA
 
                 if (!Editor)
                 {
-                    Sim.Update((float)Time.ElapsedGameTime.Milliseconds);
+                    Sim.Update(Time.ElapsedGameTime.Milliseconds);
                     Sim.FrictionType = FrictionType.Minimum;
                 }
                 UpdateControls();
@@ -461,7 +461,7 @@ namespace EVRIRA
                     SpriteManager.RenderSprite(Placer + 5, new Vector2(1000, 100), 0);
                     if (GamePad.GetState(PlayerIndex.One).Triggers.Left > 0.2f)
                     {
-                        Sim.Update((float)Time.ElapsedGameTime.Milliseconds);
+                        Sim.Update(Time.ElapsedGameTime.Milliseconds);
                     }
                 }
                 currentLevel.RenderGoalList();

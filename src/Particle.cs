@@ -42,7 +42,7 @@ namespace EVRIRA
                 {
                     PartList[i].Position += PartList[i].Velocity;
                     PartList[i].LifeTime--;
-                    PartList[i].RenderColor.A = (byte)(PartList[i].LifeTime);
+                    PartList[i].RenderColor.A = (byte)PartList[i].LifeTime;
                     SpriteManager.RenderSprite(0, PartList[i].Position, PartList[i].RenderColor);
                 }
             }
