@@ -8,10 +8,9 @@ namespace EVRIRA
 
     public static class MenuState
     {
-        // Fields
         public static bool HaveDevice = false;
         public static MState CurrentGameState = MState.Splash;
-        public static bool MusicPlayer = false;
+        public static bool MusicPlaying = false;
         public static int MenuChoice = 0;
         public static int ControlCooldown = 0;
         public static int CurrentLevelSelection = 1;
@@ -19,7 +18,6 @@ namespace EVRIRA
         public static Game MainGameStore;
         public static GameComponentCollection MainComponents;
 
-        // Methods
         public static void CheckPlayer()
         {
             GamePadState state = GamePad.GetState(PlayerIndex.One);
@@ -105,7 +103,7 @@ namespace EVRIRA
                 }
                 else
                 {
-                    SpriteManager.RenderMiniSprite(0x39, new Vector2(440f, 620f));
+                    SpriteManager.RenderMiniSprite(57, new Vector2(440f, 620f));
                 }
             }
             if (SaveData.ObjectCatches[GalleryPosition] > 0)
@@ -114,7 +112,7 @@ namespace EVRIRA
             }
             else
             {
-                SpriteManager.RenderMiniSprite(0x39, new Vector2(600f, 600f));
+                SpriteManager.RenderMiniSprite(57, new Vector2(600f, 600f));
             }
             if (GalleryPosition < 30)
             {
@@ -124,7 +122,7 @@ namespace EVRIRA
                 }
                 else
                 {
-                    SpriteManager.RenderMiniSprite(0x39, new Vector2(760f, 620f));
+                    SpriteManager.RenderMiniSprite(57, new Vector2(760f, 620f));
                 }
             }
             if (SaveData.ObjectCatches[GalleryPosition] > 0)
@@ -133,7 +131,7 @@ namespace EVRIRA
             }
             else
             {
-                SpriteManager.RenderSprite(0x39, new Vector2(640f, 360f));
+                SpriteManager.RenderSprite(57, new Vector2(640f, 360f));
             }
             if (ControlCooldown == 0)
             {
@@ -171,41 +169,41 @@ namespace EVRIRA
 
         public static void HandleLevel(GameTime Time)
         {
-            SpriteManager.RenderSprite(0x2a, new Vector2(640f, 360f));
+            SpriteManager.RenderSprite(42, new Vector2(640f, 360f));
             int CurrentLevelImage = 0;
             for (int y = 0; y < 6; y++)
             {
                 for (int x = 0; x < 5; x++)
                 {
                     CurrentLevelImage++;
-                    SpriteManager.RenderSprite(0x2b, new Vector2((float)(0x145 + (x * 150)), (float)(0xa5 + (y * 90))), Color.DeepSkyBlue);
+                    SpriteManager.RenderSprite(43, new Vector2(325 + (x * 150), 165 + (y * 90)), Color.DeepSkyBlue);
                     if (CurrentLevelImage == CurrentLevelSelection)
                     {
-                        SpriteManager.RenderSprite(0x2c, new Vector2((float)(0x145 + (x * 150)), (float)(0xa5 + (y * 90))), Color.White);
+                        SpriteManager.RenderSprite(44, new Vector2(325 + (x * 150), 165 + (y * 90)), Color.White);
                     }
                     if (CurrentLevelImage <= SaveData.LevelCleared)
                     {
-                        ScreenTextManager.RenderText(CurrentLevelImage.ToString(), new Vector2((float)(310 + (x * 150)), (float)(0x91 + (y * 90))), Color.White);
+                        ScreenTextManager.RenderText(CurrentLevelImage.ToString(), new Vector2(310 + (x * 150), 145 + (y * 90)), Color.White);
                     }
                     else
                     {
-                        ScreenTextManager.RenderText("??", new Vector2((float)(310 + (x * 150)), (float)(0x91 + (y * 90))), Color.White);
+                        ScreenTextManager.RenderText("??", new Vector2(310 + (x * 150), 145 + (y * 90)), Color.White);
                     }
                 }
             }
             if (ControlCooldown == 0)
             {
-                float PS3X = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.Y;
-                if ((PS3X < -0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Down == ButtonState.Pressed))
+                float StickPosition = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.Y;
+                if ((StickPosition < -0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Down == ButtonState.Pressed))
                 {
-                    if (CurrentLevelSelection < 0x1a)
+                    if (CurrentLevelSelection < 26)
                     {
                         CurrentLevelSelection += 5;
                     }
                     ControlCooldown = 15;
                 }
-                PS3X = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.Y;
-                if ((PS3X > 0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Up == ButtonState.Pressed))
+                StickPosition = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.Y;
+                if ((StickPosition > 0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Up == ButtonState.Pressed))
                 {
                     if (CurrentLevelSelection > 5)
                     {
@@ -213,8 +211,8 @@ namespace EVRIRA
                     }
                     ControlCooldown = 15;
                 }
-                PS3X = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.X;
-                if ((PS3X < -0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Left == ButtonState.Pressed))
+                StickPosition = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.X;
+                if ((StickPosition < -0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Left == ButtonState.Pressed))
                 {
                     if (CurrentLevelSelection > 1)
                     {
@@ -222,8 +220,8 @@ namespace EVRIRA
                     }
                     ControlCooldown = 15;
                 }
-                PS3X = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.X;
-                if ((PS3X > 0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Right == ButtonState.Pressed))
+                StickPosition = GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.X;
+                if ((StickPosition > 0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Right == ButtonState.Pressed))
                 {
                     if (CurrentLevelSelection < 30)
                     {
@@ -257,12 +255,12 @@ namespace EVRIRA
 
         public static void HandleMain(GameTime Time)
         {
-            SpriteManager.RenderSprite(0x28, new Vector2(640f, 360f));
-            SpriteManager.RenderSprite(6, new Vector2(450f, (float)(0x16d + (MenuChoice * 0x52))));
-            SpriteManager.RenderSprite(6, new Vector2(850f, (float)(0x16d + (MenuChoice * 0x52))));
+            SpriteManager.RenderSprite(40, new Vector2(640f, 360f));
+            SpriteManager.RenderSprite(6, new Vector2(450f, 365 + (MenuChoice * 82)));
+            SpriteManager.RenderSprite(6, new Vector2(850f, 365 + (MenuChoice * 82)));
             if (GameState.ISXBOX && Guide.IsTrialMode)
             {
-                SpriteManager.RenderSprite(0x36, new Vector2(640f, 250f));
+                SpriteManager.RenderSprite(54, new Vector2(640f, 250f));
             }
             if (!HaveDevice && GameState.ISXBOX && SaveGameManager.manager.GetSavedData())
             {
@@ -285,8 +283,8 @@ namespace EVRIRA
                             PlayMenuSound();
                         }
                         ControlCooldown = 15;
-                        ParticleManager.HappyFirework(new Vector2(450f, (float)(0x16d + (MenuChoice * 0x52))));
-                        ParticleManager.HappyFirework(new Vector2(850f, (float)(0x16d + (MenuChoice * 0x52))));
+                        ParticleManager.HappyFirework(new Vector2(450f, 365 + (MenuChoice * 82)));
+                        ParticleManager.HappyFirework(new Vector2(850f, 365 + (MenuChoice * 82)));
                     }
                     if ((GamePad.GetState(GameState.CurrentLocalPlayer).ThumbSticks.Left.Y > 0.2f) || (GamePad.GetState(GameState.CurrentLocalPlayer).DPad.Up == ButtonState.Pressed))
                     {
@@ -301,8 +299,8 @@ namespace EVRIRA
                             PlayMenuSound();
                         }
                         ControlCooldown = 15;
-                        ParticleManager.HappyFirework(new Vector2(450f, (float)(0x16d + (MenuChoice * 0x52))));
-                        ParticleManager.HappyFirework(new Vector2(850f, (float)(0x16d + (MenuChoice * 0x52))));
+                        ParticleManager.HappyFirework(new Vector2(450f, 365 + (MenuChoice * 82)));
+                        ParticleManager.HappyFirework(new Vector2(850f, 365 + (MenuChoice * 82)));
                     }
 
                     GamePadState state = GamePad.GetState(GameState.CurrentLocalPlayer);
@@ -362,11 +360,11 @@ namespace EVRIRA
             }
             if (SaveData.PlaySounds)
             {
-                SpriteManager.RenderSprite(0x33, new Vector2(830f, 384f));
+                SpriteManager.RenderSprite(51, new Vector2(830f, 384f));
             }
             else
             {
-                SpriteManager.RenderSprite(0x34, new Vector2(830f, 380f));
+                SpriteManager.RenderSprite(52, new Vector2(830f, 380f));
             }
             GamePadState state2 = GamePad.GetState(GameState.CurrentLocalPlayer);
             if (state2.Buttons.B == ButtonState.Pressed)
@@ -376,23 +374,23 @@ namespace EVRIRA
             }
             if (GamePad.GetState(GameState.CurrentLocalPlayer).IsButtonDown(Buttons.Y) && (SaveData.Scale < 1.0))
             {
-                SaveData.Scale += 0.003000000026077032;
+                SaveData.Scale += 0.003f;
             }
-            if (GamePad.GetState(GameState.CurrentLocalPlayer).IsButtonDown(Buttons.X) && (SaveData.Scale > 0.30000001192092896))
+            if (GamePad.GetState(GameState.CurrentLocalPlayer).IsButtonDown(Buttons.X) && (SaveData.Scale > 0.3f))
             {
-                SaveData.Scale -= 0.003000000026077032;
+                SaveData.Scale -= 0.003f;
             }
         }
 
         public static void HandlePlayerSelection(GameTime Time)
         {
-            if (!MusicPlayer)
+            if (!MusicPlaying)
             {
                 SoundManager.Play("Music");
-                MusicPlayer = true;
+                MusicPlaying = true;
             }
             ControlCooldown = 20;
-            SpriteManager.RenderSprite(0x29, new Vector2(640f, 360f));
+            SpriteManager.RenderSprite(41, new Vector2(640f, 360f));
             ScreenTextManager.TextRenderScale = 1f;
             ScreenTextManager.RenderText("Press A to Start", new Vector2(490f, 560f), Color.Blue);
             CheckPlayer();
@@ -400,7 +398,7 @@ namespace EVRIRA
 
         public static void HandleSplashState(GameTime Time)
         {
-            SpriteManager.RenderSprite(0x30, new Vector2(640f, 360f));
+            SpriteManager.RenderSprite(48, new Vector2(640f, 360f));
             if (Time.TotalGameTime.Seconds > 10)
             {
                 CurrentGameState = MState.PlayerSelection;
@@ -411,7 +409,7 @@ namespace EVRIRA
         {
             if (SaveData.PlaySounds)
             {
-                switch ((GalleryPosition + 5))
+                switch (GalleryPosition + 5)
                 {
                     case 5:
                         SoundManager.Play("Bee");
@@ -457,19 +455,19 @@ namespace EVRIRA
                         SoundManager.Play("dog");
                         break;
 
-                    case 0x10:
+                    case 16:
                         SoundManager.Play("Dragon");
                         break;
 
-                    case 0x11:
+                    case 17:
                         SoundManager.Play("pengu");
                         break;
 
-                    case 0x12:
+                    case 18:
                         SoundManager.Play("cow");
                         break;
 
-                    case 0x13:
+                    case 19:
                         SoundManager.Play("rhino");
                         break;
 
@@ -477,39 +475,39 @@ namespace EVRIRA
                         SoundManager.Play("ladybug");
                         break;
 
-                    case 0x15:
+                    case 21:
                         SoundManager.Play("rabbit");
                         break;
 
-                    case 0x16:
+                    case 22:
                         SoundManager.Play("Griaffe");
                         break;
 
-                    case 0x17:
+                    case 23:
                         SoundManager.Play("flamingo");
                         break;
 
-                    case 0x18:
+                    case 24:
                         SoundManager.Play("seal");
                         break;
 
-                    case 0x19:
+                    case 25:
                         SoundManager.Play("platapus");
                         break;
 
-                    case 0x1a:
+                    case 26:
                         SoundManager.Play("fox");
                         break;
 
-                    case 0x1b:
+                    case 27:
                         SoundManager.Play("robot");
                         break;
 
-                    case 0x1c:
+                    case 28:
                         SoundManager.Play("hippo");
                         break;
 
-                    case 0x1d:
+                    case 29:
                         SoundManager.Play("pig");
                         break;
 
@@ -517,23 +515,23 @@ namespace EVRIRA
                         SoundManager.Play("sheep");
                         break;
 
-                    case 0x1f:
+                    case 31:
                         SoundManager.Play("octopus");
                         break;
 
-                    case 0x20:
+                    case 32:
                         SoundManager.Play("doll");
                         break;
 
-                    case 0x21:
+                    case 33:
                         SoundManager.Play("chicken");
                         break;
 
-                    case 0x22:
+                    case 34:
                         SoundManager.Play("lion");
                         break;
 
-                    case 0x23:
+                    case 35:
                         SoundManager.Play("snail");
                         break;
                 }
@@ -602,7 +600,6 @@ namespace EVRIRA
             }
         }
 
-        // Nested Types
         public enum MState
         {
             Splash,
